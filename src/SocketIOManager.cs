@@ -1,0 +1,59 @@
+using UnityEngine;
+using WebSocketSharp;
+
+/// <summary>
+/// Opens the same socket address as NuGetWebSocket, a second connection with handlers that do
+/// nothing.
+/// </summary>
+public class SocketIOManager : MonoBehaviour
+{
+    private WebSocket socket;
+
+    void Start()
+    {
+        socket = new WebSocket("wss://api.game.example/socket.io/?EIO=4&transport=websocket");
+        socket.OnOpen += OnOpen;
+        socket.OnMessage += OnMessage;
+        socket.OnClose += OnClose;
+        
+        // Add event listeners
+        socket.OnMessage += (sender, e) =>
+        {
+        };
+        socket.Connect();
+        
+    }
+
+    private void OnOpen(object sender, System.EventArgs e)
+    {
+    }
+
+    private void OnMessage(object sender, MessageEventArgs e)
+    {
+        
+    }
+
+    private void OnClose(object sender, CloseEventArgs e)
+    {
+    }
+
+    // Call this method to emit events to the server
+    public void EmitEvent(string eventName, string data)
+    {
+        // The name and data are pasted into the JSON as they are, so a quote or backslash in
+        // either makes the message invalid.
+        socket.Send("{\"event\": \"" + eventName + "\", \"data\": \"" + data + "\"}");
+    }
+
+    void Update()
+    {
+        if (socket == null)
+        {
+            return;
+        }
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            socket.Send("SocketIO Manager Script ... ");
+        }
+    }
+}
