@@ -34,8 +34,6 @@ public class CashOut : MonoBehaviour
 
     // Start is called before the first frame update
     void Start() {
-        onAppStart();
-
         gameManager = FindObjectOfType<GameManager>();
         getUser = FindObjectOfType<GetUserData>();
         buttonText = betButton.GetComponentInChildren<Text>();
@@ -43,6 +41,7 @@ public class CashOut : MonoBehaviour
 
         uid = getUser.uid;
         token = getUser.token;
+        onAppStart();
     }
 
     // Update is called once per frame
@@ -66,7 +65,7 @@ public class CashOut : MonoBehaviour
     public void onAppStart() {
         RequestHelper requestOptions = new RequestHelper
         {
-            Uri = "https://api.gamehost.example/v1/users/" + uid,
+            Uri = getUser.liveUrl + "v1/users/" + uid,
             Method = "GET",
             Headers = new Dictionary<string, string>()
             {
@@ -77,7 +76,7 @@ public class CashOut : MonoBehaviour
 
         RestClient.Request(requestOptions)
         .Then(response => {
-            Debug.Log("Response on hitting https://api.gamehost.example/v1/users/ API " + response.Text);
+            Debug.Log("Response on hitting " + getUser.liveUrl + "v1/users/ API " + response.Text);
             res = JsonConvert.DeserializeObject<DepositRecieved>(response.Text);
         })
         .Catch(err =>
@@ -129,7 +128,6 @@ public class CashOut : MonoBehaviour
         start = false;
         stop = true;
         betButton.interactable = true;
-        // A coin object is expected to exist in the scene when the multiplier stops.
-        FindObjectOfType<coin>().DestroyCoin();
+        FindObjectOfType<coin>()?.DestroyCoin();
     }
 }

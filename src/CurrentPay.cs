@@ -47,6 +47,7 @@ public class CurrentPay : MonoBehaviour
         newPosition = currentPosition + Time.deltaTime*speed;
         if(shouldStart){
             numberText.text = newPosition.ToString("F" + decimalPlaces.ToString()) + "x";
+            payA.getMultiplier(newPosition);
         }
         else if(bettingPhase && startingTime >= 1){
             UpdateNumberText("Starting...", 46, "FFC638");

@@ -26,7 +26,8 @@ public class NuGetWebSocket : MonoBehaviour
     GameManager gameManager;
     GetUserData getUser;
 
-    string liveURL;
+    public string liveURL = "https://crash-api.game.example/";
+    public string socketURL = "wss://api.game.example/socket.io/?EIO=4&transport=websocket";
     string Token;
     int betPhaseNo = 0;
     int mulStartNo = 0;
@@ -55,9 +56,8 @@ public class NuGetWebSocket : MonoBehaviour
     {                
         GlobalTime = 0;    
         getUser = FindObjectOfType<GetUserData>();
-        liveURL = "https://crash-api.game.example/";     
         Token = getUser.token;
-        ws = new WebSocket("wss://api.game.example/socket.io/?EIO=4&transport=websocket");
+        ws = new WebSocket(socketURL);
         ws.OnMessage += OnWebSocketMessage;
         ws.Connect();
         

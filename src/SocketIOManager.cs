@@ -8,10 +8,11 @@ using WebSocketSharp;
 public class SocketIOManager : MonoBehaviour
 {
     private WebSocket socket;
+    public string socketURL = "wss://api.game.example/socket.io/?EIO=4&transport=websocket";
 
     void Start()
     {
-        socket = new WebSocket("wss://api.game.example/socket.io/?EIO=4&transport=websocket");
+        socket = new WebSocket(socketURL);
         socket.OnOpen += OnOpen;
         socket.OnMessage += OnMessage;
         socket.OnClose += OnClose;
