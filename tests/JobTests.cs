@@ -65,8 +65,8 @@ public class JobTests
         for (int round = 0; round < 2; round++)
         {
             Until(() => TextOf("BetButtonLabel") == "Bet (Next Round)" && TextOf("CurrentPay") == "Starting..."
-                && Get<Text>("CurrentPay").color.Equals(new Color(1f, 0.78f, 0.22f)) && Get<Renderer>("StarterJet").gameObject.activeSelf);
-            Until(() => TextOf("BetButtonLabel") == "Cash Out" && !Get<Renderer>("StarterJet").gameObject.activeSelf
+                && Get<Text>("CurrentPay").color.Equals(new Color(1f, 0.78f, 0.22f)) && Get<Renderer>("StarterJet").gameObject.activeInHierarchy);
+            Until(() => TextOf("BetButtonLabel") == "Cash Out" && !Get<Renderer>("StarterJet").gameObject.activeInHierarchy
                 && Get<Renderer>("Fire").enabled && Get<Animator>("CountDown").enabled && Get<Animator>("CurrentPay").enabled);
             Until(() => PositionOf("Jet").x > -5.8f && PositionOf("Jet").y > -3f && TextOf("CurrentPay").EndsWith("x") && TextOf("CurrentPay") != "0.00x");
             Until(() => TextOf("BetButtonLabel") == "Bet" && Get<Renderer>("Crashed").enabled && !Get<Renderer>("Fire").enabled
@@ -120,16 +120,16 @@ public class JobTests
     {
         using var game = new Game(serve: false);
         Click("LeaderboardTab");
-        Assert.True(Get<Transform>("LeaderboardPanel").gameObject.activeSelf && !Get<Transform>("ControlPanel").gameObject.activeSelf);
+        Assert.True(Get<Transform>("LeaderboardPanel").gameObject.activeInHierarchy && !Get<Transform>("ControlPanel").gameObject.activeInHierarchy);
         Assert.Equal((Hex("#0066FF"), Color.white), (Get<Image>("LeaderboardTab").color, Get<Image>("ControlTab").color));
         Click("ControlTab");
-        Assert.True(!Get<Transform>("LeaderboardPanel").gameObject.activeSelf && Get<Transform>("ControlPanel").gameObject.activeSelf);
+        Assert.True(!Get<Transform>("LeaderboardPanel").gameObject.activeInHierarchy && Get<Transform>("ControlPanel").gameObject.activeInHierarchy);
         Assert.Equal((Color.white, Hex("#0066FF")), (Get<Image>("LeaderboardTab").color, Get<Image>("ControlTab").color));
         Click("AutoTab");
-        Assert.True(Get<Transform>("AutoPanel").gameObject.activeSelf && !Get<Transform>("ManualPanel").gameObject.activeSelf);
+        Assert.True(Get<Transform>("AutoPanel").gameObject.activeInHierarchy && !Get<Transform>("ManualPanel").gameObject.activeInHierarchy);
         Assert.Equal((Gold, Color.white), (Get<Text>("AutoTabLabel").color, Get<Text>("ManualTabLabel").color));
         Click("ManualTab");
-        Assert.True(!Get<Transform>("AutoPanel").gameObject.activeSelf && Get<Transform>("ManualPanel").gameObject.activeSelf);
+        Assert.True(!Get<Transform>("AutoPanel").gameObject.activeInHierarchy && Get<Transform>("ManualPanel").gameObject.activeInHierarchy);
         Assert.Equal((Color.white, Gold), (Get<Text>("AutoTabLabel").color, Get<Text>("ManualTabLabel").color));
     }
 

@@ -52,7 +52,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool destroyed;
         public Transform transform { get; private set; }
-        public bool activeSelf { get; internal set; } = true;
+        internal bool activeSelf { get; set; } = true;
         public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public GameObject(string name)
