@@ -102,7 +102,7 @@ public class CashOut : MonoBehaviour
             buttonText.text = "Cancel";
         }
         // res stays null until the profile request in onAppStart has succeeded.
-        displayUser.text = res.email;
+        if (res != null) displayUser.text = res.email;
     }
 
     /// <summary>

@@ -77,7 +77,7 @@ public class Leaderboard : MonoBehaviour
             }
             int index = 0;
             // The rows follow dictionary order. Bettors beyond the number of rows are dropped, and
-            // rows left over from a longer earlier list keep their old text.
+            // rows left over from a longer earlier list are emptied.
             foreach (KeyValuePair<string, int> entry in playerBets)
             {
                 if (index >= playerTexts.Length)
@@ -87,6 +87,7 @@ public class Leaderboard : MonoBehaviour
                 playerTexts[index].text = string.Format("{0}:                              {1}", entry.Key, entry.Value);
                 index++;
             }
+            for (; index < playerTexts.Length; index++) playerTexts[index].text = "";
 
             // Printing the dictionary
             Debug.Log("Player Bets Dictionary:");

@@ -4,6 +4,7 @@ using WebSocketSharp;
 using System;
 using Proyecto26;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Numerics;
 
 
@@ -14,6 +15,7 @@ using System.Numerics;
 public class NuGetWebSocket : MonoBehaviour
 {
     WebSocket ws;
+    readonly ConcurrentQueue<MessageEventArgs> received = new ConcurrentQueue<MessageEventArgs>();
     [System.Serializable]
     public class MyData
     {
@@ -58,7 +60,7 @@ public class NuGetWebSocket : MonoBehaviour
         getUser = FindObjectOfType<GetUserData>();
         Token = getUser.token;
         ws = new WebSocket(socketURL);
-        ws.OnMessage += OnWebSocketMessage;
+        ws.OnMessage += (sender, e) => received.Enqueue(e);
         ws.Connect();
         
         payRec = FindObjectOfType<PayRecord>();
@@ -69,8 +71,8 @@ public class NuGetWebSocket : MonoBehaviour
         onAppStart();        
     }
     /// <summary>
-    /// websocket-sharp raises this on its own thread, so the game manager and PayRecord calls made
-    /// from here run off Unity's main thread.
+    /// websocket-sharp raises OnMessage on its own thread, so Start queues each message and Update
+    /// hands it here, and the game manager and PayRecord calls run on Unity's main thread.
     /// </summary>
     void OnWebSocketMessage(System.Object sender, MessageEventArgs e)
     {
@@ -115,12 +117,17 @@ public class NuGetWebSocket : MonoBehaviour
         {
             return;
         }
+        while (received.TryDequeue(out MessageEventArgs e)) OnWebSocketMessage(ws, e);
         if (Input.GetKeyDown(KeyCode.Space))
         {
             MyData data = new MyData { type = "NuGet", data = "NuGetWebSocket" };
             string json = JsonConvert.SerializeObject(data);
             ws.Send(json);
         }
+    }
+    void OnDestroy()
+    {
+        ws?.Close();
     }
     public void onAppStart(){
         /**********auth middleware********** */        

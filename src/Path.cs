@@ -72,8 +72,8 @@ public class Path : MonoBehaviour
         isPlaying = false;
         fireJet.GetComponent<Renderer>().enabled = false;
         crashed.GetComponent<Renderer>().enabled = true;
-        // The crash sprite is enabled but kept at zero scale until the pause ends.
-        crashed.transform.localScale = Vector3.zero;
+        // The crash sprite shows during the pause and is shrunk to zero scale when it ends.
+        crashed.transform.localScale = Vector3.one;
 
         StartCoroutine(PauseCoroutine());
     }
@@ -83,6 +83,6 @@ public class Path : MonoBehaviour
         yield return new WaitForSeconds(2f); // Wait for 2 seconds
         transform.position = initialPos;
         transform.rotation = initilRotation;
-        crashed.transform.localScale = Vector3.one;
+        crashed.transform.localScale = Vector3.zero;
     }
 }

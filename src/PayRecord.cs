@@ -18,8 +18,8 @@ public class PayRecord : MonoBehaviour
 
     void Update()
     {
-        // Indexes RecArray by the number of slots, so a history shorter than numTexts throws here.
-        for (int i = numTexts.Length - 1; i >= 0; i--)
+        // Fills as many slots as the history has values; the other slots keep their text.
+        for (int i = System.Math.Min(numTexts.Length, RecArray.Length) - 1; i >= 0; i--)
         {
             numTexts[i].text = RecArray[i].ToString();
         }

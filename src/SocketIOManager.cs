@@ -1,5 +1,6 @@
 using UnityEngine;
 using WebSocketSharp;
+using Newtonsoft.Json;
 
 /// <summary>
 /// Opens the same socket address as NuGetWebSocket, a second connection with handlers that do
@@ -38,12 +39,16 @@ public class SocketIOManager : MonoBehaviour
     {
     }
 
+    void OnDestroy()
+    {
+        socket?.Close();
+    }
+
     // Call this method to emit events to the server
     public void EmitEvent(string eventName, string data)
     {
-        // The name and data are pasted into the JSON as they are, so a quote or backslash in
-        // either makes the message invalid.
-        socket.Send("{\"event\": \"" + eventName + "\", \"data\": \"" + data + "\"}");
+        // The name and data go into the JSON as escaped strings.
+        socket.Send("{\"event\": " + JsonConvert.ToString(eventName) + ", \"data\": " + JsonConvert.ToString(data) + "}");
     }
 
     void Update()

@@ -71,9 +71,14 @@ public class JobTests
             Until(() => PositionOf("Jet").x > -5.8f && PositionOf("Jet").y > -3f && TextOf("CurrentPay").EndsWith("x") && TextOf("CurrentPay") != "0.00x");
             Until(() => TextOf("BetButtonLabel") == "Bet" && Get<Renderer>("Crashed").enabled && !Get<Renderer>("Fire").enabled
                 && (Get<Text>("CurrentPay").color.Equals(Color.red) || Get<Text>("CurrentPay").color.Equals(Color.green)));
+            Assert.Equal(Vector3.one, Get<Transform>("Crashed").localScale);
             Until(() => TextOf("Record0") != "0" && TextOf("Record9") == "0");
             Until(() => TextOf("CurrentPay") == "0.00x" && PositionOf("Jet").x == -6f);
+            Assert.Equal(Vector3.zero, Get<Transform>("Crashed").localScale);
         }
+        Object.FindObjectOfType<PayRecord>().UpdateFloatArray("[1.5]");
+        Engine.Step(0);
+        Assert.Equal("1.5", TextOf("Record0"));
     }
 
     [Fact]

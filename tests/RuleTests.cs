@@ -24,6 +24,8 @@ public class RuleTests
         board.StartingBettingPhase();
         Engine.Step(0);
         Assert.Equal("0 Players                              0", TextOf("PlayersHeader"));
+        board.UpdateLiveTable("[{\"id\":\"c\",\"betAmount\":5}]");
+        Assert.Equal(("c:                              5", ""), (TextOf("Player0"), TextOf("Player1")));
     }
 
     [Fact]
@@ -63,6 +65,8 @@ public class RuleTests
         DateTime end = DateTime.UtcNow.AddSeconds(1);
         Until(() => DateTime.UtcNow > end);
         Assert.Equal("", TextOf("UserEmail"));
+        Click("BetButton");
+        Assert.Equal("", TextOf("BetUser"));
         File.Delete(users);
     }
 

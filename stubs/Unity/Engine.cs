@@ -1,12 +1,14 @@
 // Stand-in for the Unity engine, the host that runs these scripts and can't be had here. It holds
 // what the scripts and the start call: game objects with components, the frame loop (Awake,
-// OnEnable, Start, Update, coroutines, Destroy and scene loads at the end of a frame) and
-// Instantiate. One lock guards it, shared with the socket thread that calls into the scripts.
+// OnEnable, Start, Update, coroutines, Destroy with OnDestroy and scene loads at the end of a
+// frame) and Instantiate. One lock guards its lists. Like Unity, it refuses GetComponent,
+// FindObjectOfType and StartCoroutine from a thread other than the one that runs the frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -41,6 +43,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component
         {
+            Engine.OnFrameThread(nameof(FindObjectOfType));
             lock (Engine.Lock)
                 return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
         }
@@ -82,7 +85,11 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() where T : Component
+        {
+            Engine.OnFrameThread(nameof(GetComponent));
+            return components.OfType<T>().FirstOrDefault();
+        }
 
         public T GetComponentInChildren<T>() where T : Component =>
             GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
@@ -187,6 +194,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static bool loading;
         static int frame;
+        static Thread frameThread;
 
         public static IReadOnlyList<GameObject> Objects
         {
@@ -198,6 +206,7 @@ namespace UnityEngine
         {
             lock (Lock)
             {
+                frameThread = Thread.CurrentThread;
                 frame++;
                 Time.deltaTime = seconds * Time.timeScale;
                 Time.time += Time.deltaTime;
@@ -221,12 +230,18 @@ namespace UnityEngine
             }
         }
 
+        internal static void OnFrameThread(string call)
+        {
+            if (Thread.CurrentThread != frameThread) throw new InvalidOperationException(call + " can only be called from the main thread.");
+        }
+
         static IEnumerable<MonoBehaviour> Live() =>
             objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList().Where(b => b.enabled && b.gameObject.activeInHierarchy);
 
         static void Load(Action build)
         {
             SceneManager.pending = null;
+            CallOnDestroy(objects);
             objects.ForEach(o => o.destroyed = true);
             objects.Clear();
             coroutines.RemoveAll(c => c.owner != null);
@@ -239,11 +254,18 @@ namespace UnityEngine
         static void Remove(GameObject go)
         {
             go.transform.parent = null;
+            CallOnDestroy(Tree(go));
             foreach (GameObject o in Tree(go))
             {
                 o.destroyed = true;
                 objects.Remove(o);
             }
+        }
+
+        /// <summary>OnDestroy for the scripts that have woken, as their objects go.</summary>
+        static void CallOnDestroy(IEnumerable<GameObject> gone)
+        {
+            foreach (MonoBehaviour b in gone.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList()) Call(b, "OnDestroy");
         }
 
         static List<GameObject> Tree(GameObject go) =>
@@ -279,6 +301,7 @@ namespace UnityEngine
         /// <summary>Runs the routine to its first yield now; a null owner keeps it across scene loads.</summary>
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
+            OnFrameThread(nameof(StartCoroutine));
             lock (Lock)
             {
                 if (owner != null && !owner.gameObject.activeInHierarchy)
