@@ -47,7 +47,7 @@ public class CurrentPay : MonoBehaviour
         newPosition = currentPosition + Time.deltaTime*speed;
         if(shouldStart){
             numberText.text = newPosition.ToString("F" + decimalPlaces.ToString()) + "x";
-            payA.getMultiplier(newPosition);
+            payA.setMultiplier(newPosition);
         }
         else if(bettingPhase && startingTime >= 1){
             UpdateNumberText("Starting...", 46, "FFC638");

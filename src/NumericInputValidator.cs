@@ -36,6 +36,6 @@ public class NumericInputValidator : MonoBehaviour
             // Invalid input, reset the value
             InputValue = 0;            
         }
-        payA.getBetAmount(InputValue);
+        payA.setBetAmount(InputValue);
     }
 }

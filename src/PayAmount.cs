@@ -28,12 +28,12 @@ public class PayAmount : MonoBehaviour
         AmountText.text = result.ToString("F" + decimalPlaces.ToString());
     }
 
-    public void getMultiplier(float mul)
+    public void setMultiplier(float mul)
     {
         multiplier = mul;
     }
 
-    public void getBetAmount(float betAmt)
+    public void setBetAmount(float betAmt)
     {
         betAmount = betAmt;
     }
