@@ -14,7 +14,7 @@ public class CurrentPay : MonoBehaviour
     float startPosition;
     public Text numberText;
     bool shouldStart;
-    float currentPosition;
+    float currentMultiplier;
     bool shouldUpdate = true;
     public float newPosition;
     Path player;
@@ -31,7 +31,7 @@ public class CurrentPay : MonoBehaviour
     {
         numberText = GetComponent<Text>();
         startPosition = transform.position.x;
-        currentPosition = 1f;
+        currentMultiplier = 1f;
         player = FindObjectOfType<Path>();
         rec = FindObjectOfType<PayRecord>();
         inputValidator = FindObjectOfType<NumericInputValidator>();
@@ -44,7 +44,7 @@ public class CurrentPay : MonoBehaviour
         betAmount = inputValidator.InputValue;
         // This advances every frame even when the value is not shown, so it keeps growing until
         // ResetValues sets a new base.
-        newPosition = currentPosition + Time.deltaTime*speed;
+        newPosition = currentMultiplier + Time.deltaTime*speed;
         if(shouldStart){
             numberText.text = newPosition.ToString("F" + decimalPlaces.ToString()) + "x";
             payA.setMultiplier(newPosition);
@@ -56,7 +56,7 @@ public class CurrentPay : MonoBehaviour
         else if(restPhase){
             UpdateNumberText("0.00x",  100, "FFFFFF");
         }
-        currentPosition = newPosition;
+        currentMultiplier = newPosition;
     }
 
     public void StartingBettingPhase(){
@@ -77,7 +77,7 @@ public class CurrentPay : MonoBehaviour
 
     public void ResetValues(float val){
         // val is divided by 1000, so 1500 starts the display at 1.50x.
-        currentPosition = val / 1000f;
+        currentMultiplier = val / 1000f;
         shouldStart = true;
         bettingPhase = false;
         restPhase = false;

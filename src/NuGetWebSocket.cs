@@ -196,21 +196,21 @@ public class NuGetWebSocket : MonoBehaviour
                 Debug.Log(response.Text);
                 // info holds the phase start as Unix milliseconds, read into a BigInteger so large
                 // values still parse.
-                gameStatus mss = JsonConvert.DeserializeObject<gameStatus>(response.Text);
-                if (mss != null)
+                gameStatus status = JsonConvert.DeserializeObject<gameStatus>(response.Text);
+                if (status != null)
                 {
-                    if (mss.phase == "betting_phase")
+                    if (status.phase == "betting_phase")
                     {
-                        Debug.Log("Betting phase: " + mss.info);
+                        Debug.Log("Betting phase: " + status.info);
                         gameManager.StartBettingPhase();
                     }
-                    else if (mss.phase == "game_phase")
+                    else if (status.phase == "game_phase")
                     {                            
                         DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                         // The cast to double keeps millisecond precision for current epoch values.
-                        DateTime specificDateTime = unixEpoch.AddMilliseconds((double)mss.info);
+                        DateTime specificDateTime = unixEpoch.AddMilliseconds((double)status.info);
                         TimeSpan timeDifference = DateTime.UtcNow - specificDateTime;
-                        Debug.Log("Game phase: " + mss.info);
+                        Debug.Log("Game phase: " + status.info);
                         // The elapsed time lets a late joiner resume mid flight: a round that
                         // started 3000 ms ago begins the jet 3000 ms along its path.
                         gameManager.StartMultiplier((float)timeDifference.TotalMilliseconds);

@@ -10,7 +10,7 @@ public class Path : MonoBehaviour
     public float maxLife = 2000;
     private float life;
     private Vector3 initialPos;
-    private Quaternion initilRotation;
+    private Quaternion initialRotation;
     private bool isPlaying;
 
     public GameObject fireJet;
@@ -19,7 +19,7 @@ public class Path : MonoBehaviour
     void Start()
     {
         initialPos = transform.position;
-        initilRotation = transform.rotation;
+        initialRotation = transform.rotation;
         life = Random.Range(1000, maxLife);        
     }
 
@@ -59,7 +59,7 @@ public class Path : MonoBehaviour
     {
         float time = timeDiff * 0.001f;
         Vector3 newPos = initialPos + new Vector3(time * 2, time * 0.1f);
-        Quaternion newRotation = initilRotation * Quaternion.Euler(0f, 0f, time);
+        Quaternion newRotation = initialRotation * Quaternion.Euler(0f, 0f, time);
         isPlaying = true;
         fireJet.GetComponent<Renderer>().enabled = true;
         crashed.GetComponent<Renderer>().enabled = false;
@@ -82,7 +82,7 @@ public class Path : MonoBehaviour
     {
         yield return new WaitForSeconds(2f); // Wait for 2 seconds
         transform.position = initialPos;
-        transform.rotation = initilRotation;
+        transform.rotation = initialRotation;
         crashed.transform.localScale = Vector3.zero;
     }
 }
