@@ -90,7 +90,7 @@ public class CurrentPay : MonoBehaviour
         if(hexColor == "FFC638"){
             numberText.color = new Color(1f, 0.78f, 0.22f);
         }else{
-            numberText.color = new Color(255f / 255f, 255f / 255f, 255f / 255f);
+            numberText.color = Color.white;
         }
     }
 
